@@ -34,6 +34,85 @@ namespace ZENLELIO.MTB.MTBMonitor
             Application.Run(new Form1());
         }
 
+        public Form1()
+        {
+            InitializeComponent();
+
+            m_MsgList = new List<MonitorMessage>();
+
+            StringBuilder header = new StringBuilder(@"{\rtf1\ansi{\colortbl ;");
+            for (int i = 1; i < ColorSettings.ColTable.Length; i++)
+                header.AppendFormat(@"\red{0}\green{1}\blue{2};", ColorSettings.ColTable[i].R, ColorSettings.ColTable[i].G, ColorSettings.ColTable[i].B);
+            header.Append("}\r\n");
+            m_RTFHeader = header.ToString();
+
+            // the check boxes come back from the settings without their handlers running
+            checkBoxTimeStamp_CheckedChanged(null, null);
+            checkBoxColored_CheckedChanged(null, null);
+
+            if (g_UseMTB)
+            {
+                m_MTBConnection = new ZENLELIO.MTB.Api.MTBConnection();
+                m_ClientID = m_MTBConnection.Login(m_ApplName);
+                m_MTBConfig = m_MTBConnection.Configuration;
+                m_MTBMonitor = m_MTBConnection.Monitor;
+                m_ConfigurationEventSink = new ZENLELIO.MTB.Api.MTBConfigurationEventSink();
+                m_MonitorEventSink = new ZENLELIO.MTB.Api.MTBMonitorEventSink();
+            }
+            else
+            {
+                m_Monitor = new MonitorClass();
+            }
+
+            // attach the handlers as Start does
+            buttonStop.Text = "Start";
+            buttonStop_Click(null, null);
+
+            if (g_UseMTB)
+            {
+                m_MTBConfig.Advise(m_ConfigurationEventSink);
+                m_MonitorID = m_MTBMonitor.Advise(m_MonitorEventSink);
+            }
+
+            timer1.Start();
+        }
+
+        private void buttonStop_Click(object sender, EventArgs e)
+        {
+            bool start = (buttonStop.Text != "Stop");
+
+            if (g_UseMTB)
+            {
+                if (start)
+                {
+                    m_ConfigurationEventSink.MonitorASCIIEvent += ConfigurationEventSink_MonitorASCIIEvent;
+                    m_ConfigurationEventSink.MonitorMessageEvent += ConfigurationEventSink_MonitorMessageEvent;
+                    m_MonitorEventSink.MTBMonitorMessageEvent += m_MTBMonitor_MTBMonitorMessageEvent;
+                }
+                else
+                {
+                    m_ConfigurationEventSink.MonitorASCIIEvent -= ConfigurationEventSink_MonitorASCIIEvent;
+                    m_ConfigurationEventSink.MonitorMessageEvent -= ConfigurationEventSink_MonitorMessageEvent;
+                    m_MonitorEventSink.MTBMonitorMessageEvent -= m_MTBMonitor_MTBMonitorMessageEvent;
+                }
+            }
+            else
+            {
+                if (start)
+                {
+                    m_Monitor.MonitorMessage += m_Monitor_MonitorMessage;
+                    m_Monitor.MonitorASCII += m_Monitor_MonitorASCII;
+                }
+                else
+                {
+                    m_Monitor.MonitorMessage -= m_Monitor_MonitorMessage;
+                    m_Monitor.MonitorASCII -= m_Monitor_MonitorASCII;
+                }
+            }
+
+            buttonStop.Text = start ? "Stop" : "Start";
+        }
+
         private void Form1_Closed(object sender, EventArgs e)
         {
             StopLogging();
@@ -65,6 +144,16 @@ namespace ZENLELIO.MTB.MTBMonitor
             MTBMonitor.Default.FormWindowState = WindowState;
 
             MTBMonitor.Default.Save();
+
+            if (buttonStop.Text == "Stop")
+                buttonStop_Click(null, null);
+
+            if (g_UseMTB)
+            {
+                m_MTBMonitor.Unadvise(m_MonitorID);
+                m_MTBConfig.Unadvise(m_ConfigurationEventSink);
+                m_MTBConnection.Logout(m_ClientID);
+            }
         }
 
         private void Form1_Load(object sender, EventArgs e)
@@ -287,7 +376,7 @@ namespace ZENLELIO.MTB.MTBMonitor
 
         private void m_Monitor_MonitorMessage(CZCom_MonitorMode MonMode, short PortNbr, string stTime, CZCom_MessageType MsgType, short DestAddr, short SourceAddr, short CmdClass, short CmdNbr, short CmdSubNbr, short sPID, object vData)
         {
-            MonitorMessage monMsg = new MonitorMessage(1, MonMode, PortNbr, stTime, MsgType, DestAddr, SourceAddr, CmdClass, CmdNbr, CmdSubNbr, sPID, vData);
+            MonitorMessage monMsg = new MonitorMessage(1, MonMode, PortNbr, stTime, (MessageType)MsgType, DestAddr, SourceAddr, CmdClass, CmdNbr, CmdSubNbr, sPID, vData);
             lock (m_MsgList)
             {
                 m_MsgList.Add(monMsg);
