@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.ComponentModel;
 using System.Configuration;
 using System.IO;
 using System.Reflection;
@@ -38,8 +39,12 @@ namespace MonitorTests
         {
             Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
             typeof(Form1).GetField("g_UseMTB", Members).SetValue(null, useMTB);
-            if (!restart)
-                Settings.Reset();
+            if (restart)
+                Settings.Reload();
+            else // the defaults of a first start (Reset does not reset under Mono)
+                foreach (SettingsProperty setting in Settings.Properties)
+                    Settings[setting.Name] = setting.DefaultValue == null ? null
+                        : TypeDescriptor.GetConverter(setting.PropertyType).ConvertFromInvariantString((string)setting.DefaultValue);
             var filter = MsgFilter.Instance();
             foreach (var set in new Func<string, bool>[] { filter.SetPort, filter.SetAddress, filter.SetCmdClass, filter.SetCmdNbr, filter.SetSubID,
                 filter.SetProcID, filter.SetDevID, filter.SetStrings, filter.SetMTBInstance, filter.SetMTBClass, filter.SetMTBFunction })
