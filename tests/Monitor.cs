@@ -45,13 +45,19 @@ namespace MonitorTests
                 foreach (SettingsProperty setting in Settings.Properties)
                     Settings[setting.Name] = setting.DefaultValue == null ? null
                         : TypeDescriptor.GetConverter(setting.PropertyType).ConvertFromInvariantString((string)setting.DefaultValue);
+            ClearFilters();
+            Form = new Form1();
+            Form.Show();
+            Pump(100);
+        }
+
+        /// <summary>Turns every filter off: the filter is one for the process.</summary>
+        public static void ClearFilters()
+        {
             var filter = MsgFilter.Instance();
             foreach (var set in new Func<string, bool>[] { filter.SetPort, filter.SetAddress, filter.SetCmdClass, filter.SetCmdNbr, filter.SetSubID,
                 filter.SetProcID, filter.SetDevID, filter.SetStrings, filter.SetMTBInstance, filter.SetMTBClass, filter.SetMTBFunction })
                 set(string.Empty);
-            Form = new Form1();
-            Form.Show();
-            Pump(100);
         }
 
         public static ApplicationSettingsBase Settings

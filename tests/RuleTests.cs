@@ -23,9 +23,7 @@ namespace MonitorTests
 
         public void Dispose()
         {
-            foreach (var set in new Func<string, bool>[] { filter.SetPort, filter.SetAddress, filter.SetCmdClass, filter.SetCmdNbr, filter.SetSubID,
-                filter.SetProcID, filter.SetDevID, filter.SetStrings, filter.SetMTBInstance, filter.SetMTBClass, filter.SetMTBFunction })
-                set(string.Empty);
+            Monitor.ClearFilters();
             filter.ShowTime = false;
         }
 
