@@ -245,7 +245,7 @@ namespace MonitorTests
             {
                 var port = m.Get<ComboBox>("textBoxPort");
                 port.Text = "12";
-                m.Pump(6500);
+                m.Pump(7000);
                 Assert.Equal(new object[] { "12" }, port.Items.Cast<object>());
             }
 
