@@ -64,7 +64,7 @@ namespace Stubs
         {
           f = line.Split(m_Blanks, 11, StringSplitOptions.RemoveEmptyEntries);
           var type = (CZCom_MessageType)Enum.Parse(typeof(CZCom_MessageType), "CZCom_MessageType_" + f[3], true);
-          string payload = f.Length > 10 ? f[10].Trim() : string.Empty;
+          string payload = Rest(f, 10);
           object data;
           if (payload.StartsWith("\""))
             data = payload.Trim('"');
@@ -87,7 +87,7 @@ namespace Stubs
           f = line.Split(m_Blanks, 5, StringSplitOptions.RemoveEmptyEntries);
           short port = Hex(f[2]);
           // The server puts the time and the port in front of the text.
-          string text = string.Format("{0} ({1:X4}) {2}", time, port, f.Length > 4 ? f[4].Trim() : string.Empty);
+          string text = string.Format("{0} ({1:X4}) {2}", time, port, Rest(f, 4));
           var handler = Ascii;
           if (handler != null)
             handler(Mode(f[1]), port, (CZCom_Error)Hex(f[3]), text);
@@ -97,7 +97,7 @@ namespace Stubs
       case "MTB":
         {
           f = line.Split(m_Blanks, 6, StringSplitOptions.RemoveEmptyEntries);
-          string call = f.Length > 5 ? f[5].Trim() : string.Empty;
+          string call = Rest(f, 5);
           string result = string.Empty;
           // the parameters may be empty, so " = " may stand at the start of the call
           int equals = (" " + call).LastIndexOf(" = ");
@@ -123,7 +123,7 @@ namespace Stubs
           var message = new Hashtable();
           message["Source"] = MTBMonitorMessageSource.Info;
           message["TimeStamp"] = time;
-          message["Parameters"] = f.Length > 1 ? f[1].Trim() : string.Empty;
+          message["Parameters"] = Rest(f, 1);
           RaiseMtb(message);
         }
         break;
@@ -138,6 +138,12 @@ namespace Stubs
       var handler = Mtb;
       if (handler != null)
         handler(message);
+    }
+
+    // the last field of a split line, which may be missing
+    private static string Rest(string[] f, int index)
+    {
+      return f.Length > index ? f[index].Trim() : string.Empty;
     }
 
     private static CZCom_MonitorMode Mode(string direction)
