@@ -276,6 +276,7 @@ namespace ZENLELIO.MTB.MTBMonitor
             foreach (string filename in sortedfilenames)
             {
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new MonFileBinder();
 
                 using (FileStream stream = new FileStream(filename, FileMode.Open))
                 {
@@ -295,7 +296,7 @@ namespace ZENLELIO.MTB.MTBMonitor
                 }
             }
 
-            Text = String.Format("MTB2011 Monitor " + Application.ProductVersion + " - " + sortedfilenames[0]);
+            Text = String.Format("MTB2011 Monitor {0} - {1}", Application.ProductVersion, sortedfilenames[0]);
             if(sortedfilenames.Count > 1)
                 Text += ", ...";
         }
@@ -782,7 +783,7 @@ namespace ZENLELIO.MTB.MTBMonitor
                 {
                     m_LogToFile = true;
                     LogToFile();
-                    Text = String.Format("MTB2011 Monitor - Log to: " + m_LogFilename);
+                    Text = String.Format("MTB2011 Monitor - Log to: {0}", m_LogFilename);
                 }
                 else
                     checkBoxLogToFile.Checked = false;

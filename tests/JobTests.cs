@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -286,7 +287,7 @@ namespace MonitorTests
                 m.Get<CheckBox>("checkBoxTimeStamp").Checked = false;
                 Monitor.Feed("ASCII IN 1 0 from a");
                 m.WaitFor("from a");
-                m.Call("Save", Path.Combine(dir, "a.mon"));
+                m.Call("Save", Path.Combine(dir, "a{1}.mon"));
                 m.Get<Button>("buttonClear").PerformClick();
                 Monitor.Feed("ASCII IN 1 0 from b");
                 m.WaitFor("from b");
@@ -296,12 +297,31 @@ namespace MonitorTests
             using (var m = new Monitor(restart: true))
             {
                 // after the file dialog of Load
-                m.Call("LoadFile", new object[] { new[] { Path.Combine(dir, "b.mon"), Path.Combine(dir, "a.mon") } });
+                m.Call("LoadFile", new object[] { new[] { Path.Combine(dir, "b.mon"), Path.Combine(dir, "a{1}.mon") } });
                 m.Pump(400);
                 Assert.InRange(m.Text.IndexOf("(0001)-> from a"), 0, m.Text.IndexOf("(0001)-> from b") - 1);
-                Assert.EndsWith(" - " + Path.Combine(dir, "a.mon") + ", ...", m.Form.Text);
+                Assert.EndsWith(" - " + Path.Combine(dir, "a{1}.mon") + ", ...", m.Form.Text);
                 Assert.Equal("Start", m.Get<Button>("buttonStop").Text);
+
+                // a file that holds another type than the monitor's messages is refused, not created
+                string foreign = Path.Combine(dir, "foreign.mon");
+                using (var stream = File.Create(foreign))
+                    new BinaryFormatter().Serialize(stream, new List<MonitorMessage> { new ForeignMessage() });
+                Assert.Equal("Error", m.CloseMessageBox(() => m.Call("LoadFile", new object[] { new[] { foreign } })));
+                Assert.False(ForeignMessage.Created);
+                Assert.Empty(m.Get<List<MonitorMessage>>("m_MsgList"));
             }
+        }
+
+        [Serializable]
+        public class ForeignMessage : MonitorMessage
+        {
+            public static bool Created;
+
+            public ForeignMessage() : base(1, CZCom_MonitorMode.CZCom_MonitorMode_IN, 1, "", MessageType.CZCom_MessageType_String, 0, 0, 0, 0, 0, 0, "foreign") { }
+
+            [OnDeserialized]
+            void Deserialized(StreamingContext context) { Created = true; }
         }
 
         [Fact]

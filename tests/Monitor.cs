@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.ComponentModel;
 using System.Configuration;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -97,6 +98,26 @@ namespace MonitorTests
                 Pump(50);
             Assert.Contains(expected, Text);
             return Text;
+        }
+
+        /// <summary>Runs the action and closes the message box that it shows; returns the box's caption.</summary>
+        public string CloseMessageBox(Action action)
+        {
+            string caption = null;
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(form => form.Modal).ToList())
+                    {
+                        caption = box.Text;
+                        box.Close();
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return caption;
         }
 
         public RichTextBox Window { get { return Get<RichTextBox>("MonitorWindow"); } }
