@@ -206,7 +206,10 @@ namespace ZENLELIO.MTB.MTBMonitor
         {
             MonitorWindow.Clear();
             m_NextDisplayMsg = 0;
-            m_MsgList.Clear();
+            lock (m_MsgList)
+            {
+                m_MsgList.Clear();
+            }
         }
 
         private void buttonSave_Click(object sender, EventArgs e)
@@ -522,71 +525,74 @@ namespace ZENLELIO.MTB.MTBMonitor
 
         private void timer1_Tick(object sender, EventArgs e)
         {
-            if (m_NextDisplayMsg == m_MsgList.Count)
-                return;
-
-            int start = m_NextDisplayMsg;
-            int end = m_MsgList.Count;
-            m_NextDisplayMsg = end;
-
-            if (checkBoxColored.Checked)
+            lock (m_MsgList)
             {
-                StringBuilder sb = new StringBuilder();
+                if (m_NextDisplayMsg == m_MsgList.Count)
+                    return;
 
-                for (int i = start; i < end; i++)
+                int start = m_NextDisplayMsg;
+                int end = m_MsgList.Count;
+                m_NextDisplayMsg = end;
+
+                if (checkBoxColored.Checked)
                 {
-                    sb.Append(m_MsgList[i].ToStringCol());
+                    StringBuilder sb = new StringBuilder();
+
+                    for (int i = start; i < end; i++)
+                    {
+                        sb.Append(m_MsgList[i].ToStringCol());
+                    }
+
+                    if (sb.Length > 0)
+                    {
+                        sb.Insert(0, m_RTFHeader);
+                        sb.Append("\r\n}\r\n");
+                        MonitorWindow.SuspendLayout();
+                        MonitorWindow.Select(MonitorWindow.Text.Length, 0);
+                        MonitorWindow.SelectedRtf = sb.ToString();
+                        MonitorWindow.ScrollToBottom();
+                        MonitorWindow.ResumeLayout();
+                    }
                 }
-
-                if (sb.Length > 0)
+                else
                 {
-                    sb.Insert(0, m_RTFHeader);
-                    sb.Append("\r\n}\r\n");
                     MonitorWindow.SuspendLayout();
-                    MonitorWindow.Select(MonitorWindow.Text.Length, 0);
-                    MonitorWindow.SelectedRtf = sb.ToString();
-                    MonitorWindow.ScrollToBottom();
+
+                    StringBuilder sb = new StringBuilder();
+                    bool updated = false;
+                    int actCol = m_MsgList[start].TxtColorIdx;
+                    for (int i = start; i < end; i++)
+                    {
+                        if (m_MsgList[i].TxtColorIdx == actCol)
+                        {
+                            sb.Append(m_MsgList[i].ToString());
+                        }
+                        else
+                        {
+                            if (sb.Length > 0)
+                            {
+                                MonitorWindow.Select(MonitorWindow.Text.Length, 0);
+                                MonitorWindow.SelectionColor = ColorSettings.ColTable[actCol];
+                                MonitorWindow.AppendText(sb.ToString());
+                                updated = true;
+                            }
+                            sb = new StringBuilder(m_MsgList[i].ToString());
+                            actCol = m_MsgList[i].TxtColorIdx;
+                        }
+                    }
+                    if (sb.Length > 0)
+                    {
+                        MonitorWindow.Select(MonitorWindow.Text.Length, 0);
+                        MonitorWindow.SelectionColor = ColorSettings.ColTable[actCol];
+                        MonitorWindow.AppendText(sb.ToString());
+                        updated = true;
+                    }
+
+                    if (updated == true)
+                        MonitorWindow.ScrollToBottom();
+
                     MonitorWindow.ResumeLayout();
                 }
-            }
-            else
-            {
-                MonitorWindow.SuspendLayout();
-
-                StringBuilder sb = new StringBuilder();
-                bool updated = false;
-                int actCol = m_MsgList[start].TxtColorIdx;
-                for (int i = start; i < end; i++)
-                {
-                    if (m_MsgList[i].TxtColorIdx == actCol)
-                    {
-                        sb.Append(m_MsgList[i].ToString());
-                    }
-                    else
-                    {
-                        if (sb.Length > 0)
-                        {
-                            MonitorWindow.Select(MonitorWindow.Text.Length, 0);
-                            MonitorWindow.SelectionColor = ColorSettings.ColTable[actCol];
-                            MonitorWindow.AppendText(sb.ToString());
-                            updated = true;
-                        }
-                        sb = new StringBuilder(m_MsgList[i].ToString());
-                        actCol = m_MsgList[i].TxtColorIdx;
-                    }
-                }
-                if (sb.Length > 0)
-                {
-                    MonitorWindow.Select(MonitorWindow.Text.Length, 0);
-                    MonitorWindow.SelectionColor = ColorSettings.ColTable[actCol];
-                    MonitorWindow.AppendText(sb.ToString());
-                    updated = true;
-                }
-
-                if (updated == true)
-                    MonitorWindow.ScrollToBottom();
-
-                MonitorWindow.ResumeLayout();
             }
 
             LogToFile();
@@ -602,7 +608,10 @@ namespace ZENLELIO.MTB.MTBMonitor
                 {
                     try
                     {
-                        bf.Serialize(stream, m_MsgList);
+                        lock (m_MsgList)
+                        {
+                            bf.Serialize(stream, m_MsgList);
+                        }
                     }
                     catch (Exception)
                     {
