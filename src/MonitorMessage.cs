@@ -386,23 +386,23 @@ namespace ZENLELIO.MTB.MTBMonitor
         Tmp.Append((char)(m_SourceAddr + 65 - 1)); // Address - like address red
 
         Tmp.AppendFormat("\\highlight{0} ", 8);
-        Tmp.Append(m_Data);
+        Tmp.Append(RtfText(m_Data));
         break;
 
       case MessageType.MTB_Message:
         Tmp.AppendFormat("\\highlight{0} ", 16);
-        Tmp.Append(m_MTBInstance);
+        Tmp.Append(RtfText(m_MTBInstance));
 
         Tmp.AppendFormat("\\highlight{0} ", 17);
         Tmp.Append("::");
-        Tmp.Append(m_MTBClass);
+        Tmp.Append(RtfText(m_MTBClass));
 
         Tmp.AppendFormat("\\highlight{0} ", 18);
         Tmp.Append(".");
-        Tmp.Append(m_MTBFunction);
+        Tmp.Append(RtfText(m_MTBFunction));
 
         Tmp.AppendFormat("\\highlight{0} ", 8);
-        Tmp.Append(m_Data);
+        Tmp.Append(RtfText(m_Data));
         break;
 
       case MessageType.CZCom_MessageType_HID:
@@ -410,17 +410,17 @@ namespace ZENLELIO.MTB.MTBMonitor
       case MessageType.CZCom_MessageType_Palm:
       case MessageType.MTB_Info:
       case MessageType.CzCom_MessageType_Raw:
-        Tmp.Append(m_Data); // String - normal/dark
+        Tmp.Append(RtfText(m_Data)); // String - normal/dark
         break;
 
         // MAC messages are not comming from MTB but from Hardware
       case MessageType.CZCom_MessageType_MAC_6000:
         Tmp.AppendFormat("\\highlight{0} ", 22);
-        Tmp.Append(m_Data);
+        Tmp.Append(RtfText(m_Data));
         break;
       case MessageType.CZCom_MessageType_MAC_HIGH:
         Tmp.AppendFormat("\\highlight{0} ", 21);
-        Tmp.Append(m_Data);
+        Tmp.Append(RtfText(m_Data));
         break;
       case MessageType.CZCom_MessageType_MAC_LOW:
         Tmp.AppendFormat("\\highlight{0} ", 20);
@@ -438,6 +438,14 @@ namespace ZENLELIO.MTB.MTBMonitor
       Tmp.Append("\\par");
 
       return Tmp.ToString();
+    }
+
+    /// <summary>
+    /// Text as rich text: backslashes and braces are escaped, so they show as they are.
+    /// </summary>
+    private static string RtfText(string text)
+    {
+      return text == null ? null : text.Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}");
     }
 
     /// <summary>

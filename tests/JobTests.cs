@@ -154,14 +154,15 @@ namespace MonitorTests
             };
             using (var m = new Monitor())
             {
-                Monitor.Feed("CAN IN 3 Palm 0 0 0 0 0 0 53 74 61 67 65");
-                m.WaitFor("Stage");
+                Monitor.Feed("CAN IN 3 Palm 0 0 0 0 0 0 53 74 61 67 65", "CAN IN 1 String 10 1E 0 0 0 0 \"saved C:\\data\\{run}.log\"");
+                m.WaitFor("{run}");
 
                 m.Get<CheckBox>("checkBoxColored").Checked = true;
                 m.Pump(400);
                 foreach (var label in labels)
                     Assert.Equal(label.Value, m.Get<Label>(label.Key).BackColor);
                 Assert.Contains("(0003)->Stage", m.Text);
+                Assert.Contains("(0001)->saved C:\\data\\{run}.log", m.Text);
                 Assert.Equal(ColorSettings.ColTable[5].ToArgb(), ColorOf(m, "Stage").ToArgb());
             }
 
