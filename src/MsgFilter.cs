@@ -488,13 +488,14 @@ namespace ZENLELIO.MTB.MTBMonitor
         {
           var value = mcResult[i].ToString();
           bool negative = false;
-          // The sign is removed before parsing because a hex parse accepts no sign, then put back
-          // as negation. "-1A" becomes -26.
+          // The sign is removed before parsing because a hex parse accepts no sign, then a minus is
+          // put back as negation. "-1A" becomes -26, "+1A" 26.
           if (value.StartsWith("-"))
           {
             negative = true;
             value = value.Remove(0, 1);
           }
+          value = value.TrimStart('+');
 
           // A token that fails to parse leaves 0 in its slot instead of being dropped, so the
           // array length always equals the match count.

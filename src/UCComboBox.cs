@@ -45,12 +45,23 @@ namespace ZENLELIO.MTB.MTBMonitor
         }
 
         //Override
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                m_Timer1.Dispose();
+                m_Timer2.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         protected override void OnTextChanged(EventArgs e)
         {
             // Restarting on every keystroke makes a burst of typing produce a single delayed
             // TextChanged.
             m_Timer1.Stop();
-            m_Timer1.Interval = this.TextChangedDelay;
+            // A delay of 0 or less raises TextChanged on the next tick.
+            m_Timer1.Interval = Math.Max(1, this.TextChangedDelay);
             m_Timer1.Start();
             m_EventArgs = e;
         }

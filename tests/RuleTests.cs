@@ -51,6 +51,10 @@ namespace MonitorTests
             Assert.Null(filter.Address);
             Assert.True(filter.ShowAddress(0x77));
 
+            Assert.True(filter.SetAddress("+10"));
+            Assert.True(filter.ShowAddress(0x10));
+            Assert.False(filter.ShowAddress(0));
+
             Assert.True(filter.SetPort("mtb -info 12345"));
             Assert.Equal(new short[] { 0x7777, -0x7776, 0x1234, 0x5 }, filter.Port);
         }
@@ -145,6 +149,7 @@ namespace MonitorTests
         {
             using (var box = (ComboBox)Activator.CreateInstance(typeof(Form1).Assembly.GetType("ZENLELIO.MTB.MTBMonitor.UCComboBox")))
             {
+                box.GetType().GetProperty("TextChangedDelay").SetValue(box, 0); // typing then raises TextChanged at once
                 foreach (string entry in new[] { "1", "2", "3", "4", "5", "6", "7", "8", "9", "3" })
                 {
                     box.Text = entry;
