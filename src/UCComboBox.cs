@@ -8,8 +8,8 @@ namespace ZENLELIO.MTB.MTBMonitor
     class UCComboBox : System.Windows.Forms.ComboBox
     {
         //Member
-        System.Windows.Forms.Timer m_Timer1 = null;
-        System.Windows.Forms.Timer m_Timer2 = null;
+        System.Windows.Forms.Timer m_TextChangedTimer = null;
+        System.Windows.Forms.Timer m_HistoryTimer = null;
         EventArgs m_EventArgs = null;
 
         //variables for properties
@@ -38,10 +38,10 @@ namespace ZENLELIO.MTB.MTBMonitor
             // These match the DefaultValue attributes so the designer does not serialize them.
             this.TextChangedDelay = 1000;
             this.TextHistoryDelay = 5000;
-            this.m_Timer1 = new System.Windows.Forms.Timer();
-            this.m_Timer1.Tick += new System.EventHandler(this.m_Timer1_Tick);
-            this.m_Timer2 = new System.Windows.Forms.Timer();
-            this.m_Timer2.Tick += new System.EventHandler(this.m_Timer2_Tick);
+            this.m_TextChangedTimer = new System.Windows.Forms.Timer();
+            this.m_TextChangedTimer.Tick += new System.EventHandler(this.m_TextChangedTimer_Tick);
+            this.m_HistoryTimer = new System.Windows.Forms.Timer();
+            this.m_HistoryTimer.Tick += new System.EventHandler(this.m_HistoryTimer_Tick);
         }
 
         //Override
@@ -49,8 +49,8 @@ namespace ZENLELIO.MTB.MTBMonitor
         {
             if (disposing)
             {
-                m_Timer1.Dispose();
-                m_Timer2.Dispose();
+                m_TextChangedTimer.Dispose();
+                m_HistoryTimer.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -59,37 +59,37 @@ namespace ZENLELIO.MTB.MTBMonitor
         {
             // Restarting on every keystroke makes a burst of typing produce a single delayed
             // TextChanged.
-            m_Timer1.Stop();
+            m_TextChangedTimer.Stop();
             // A delay of 0 or less raises TextChanged on the next tick.
-            m_Timer1.Interval = Math.Max(1, this.TextChangedDelay);
-            m_Timer1.Start();
+            m_TextChangedTimer.Interval = Math.Max(1, this.TextChangedDelay);
+            m_TextChangedTimer.Start();
             m_EventArgs = e;
         }
 
-        //Timer1
-        private void m_Timer1_Tick(object sender, EventArgs e)
+        //TextChanged timer
+        private void m_TextChangedTimer_Tick(object sender, EventArgs e)
         {
-            m_Timer1.Stop();
+            m_TextChangedTimer.Stop();
             // Stopping first means the history is taken TextHistoryDelay ms after the latest
             // reported change, not an earlier one.
-            m_Timer2.Stop();
+            m_HistoryTimer.Stop();
             // With a delay of 0 the history timer is never started, so the history changes only
             // through UpdateHistory.
             if (this.TextHistoryDelay > 0)
             {
-                m_Timer2.Interval = this.TextHistoryDelay;
-                m_Timer2.Start();
+                m_HistoryTimer.Interval = this.TextHistoryDelay;
+                m_HistoryTimer.Start();
             }
             // Raised only after TextChangedDelay ms with no further typing, using the arguments of
             // the last text change.
             base.OnTextChanged(m_EventArgs);
         }
 
-        //Timer2
-        private void m_Timer2_Tick(object sender, EventArgs e)
+        //History timer
+        private void m_HistoryTimer_Tick(object sender, EventArgs e)
         {
             // One-shot: stopped so the same text is not added again on every interval.
-            m_Timer2.Stop();
+            m_HistoryTimer.Stop();
             this.UpdateHistory();
         }
 
