@@ -86,7 +86,7 @@ namespace ZENLELIO.MTB.MTBMonitor
           // Byte 2 is kept apart as the device ID so it can be filtered and rendered in its own
           // colour. Bytes 0 and 1 are not put into m_Data.
           if (m_DataLen > 2)
-            m_DevID = (short)vDataTmp[2];
+            m_DevID = vDataTmp[2];
 
           if (m_DataLen > 3)
           {

@@ -529,7 +529,7 @@ namespace ZENLELIO.MTB.MTBMonitor
       {
         // Surrounding quotes are trimmed first, so a quoted "-foo" is still treated as an exclude
         // of foo.
-        items[i] = mcResult[i].Value.TrimStart(new char[] { '"', '\'' }).TrimEnd(new char[] { '"', '\'' }); ;
+        items[i] = mcResult[i].Value.TrimStart(new char[] { '"', '\'' }).TrimEnd(new char[] { '"', '\'' });
       }
 
       // count items
