@@ -809,7 +809,7 @@ namespace ZENLELIO.MTB.MTBMonitor
                 Save(GetActualLogFileName());
             m_LogToFile = false;
             checkBoxLogToFile.Checked = false;
-            Text = String.Format("MTB2011 Monitor " + Application.ProductVersion);
+            Text = String.Format("MTB2011 Monitor {0}", Application.ProductVersion);
         }
 
         private void GetLogFileName()
