@@ -22,10 +22,11 @@ namespace Stubs
 
     private static Thread m_Reader;
     private static readonly char[] m_Blanks = new char[] { ' ', '\t' };
+    private static readonly object m_StartLock = new object();
 
     internal static void Start()
     {
-      lock (m_Blanks)
+      lock (m_StartLock)
       {
         if (m_Reader != null)
           return;
